@@ -1,0 +1,29 @@
+using UnityEngine;
+using GoogleMobileAds.Api;
+
+[System.Serializable]
+public class AdHelperGame : MonoBehaviour {
+public string adUnitIDIntersatial;
+private InterstitialAd interstitial;
+private bool isShown = true;
+
+public void Awake()
+{
+     // Create an interstitial.
+        interstitial = new InterstitialAd(adUnitIDIntersatial);
+        // Create an empty ad request.
+        AdRequest request = new AdRequest.Builder().Build();
+        // Load the interstitial with the request.
+        interstitial.LoadAd(request);
+}
+
+public void Update()
+{
+if (interstitial != null && interstitial.IsLoaded() && isShown == true && Options.InterstatialShow())
+{
+interstitial.Show();
+Options.InterstatialUpdate();
+isShown = false;
+}
+}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public partial class LevelProgressDetection : MonoBehaviour 
+{
+	public virtual void OnEnable () 
+	{
+		LevelDetection();
+	}
+}

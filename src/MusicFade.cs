@@ -1,0 +1,52 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class MusicFade : MonoBehaviour
+{
+    public float fadeTime = 3f;
+    public AudioClip newMelody;
+    private BoxCollider2D currentCollider;
+    private bool startFade;
+    private AudioSource cameraSound;
+    private float currentVolumeLevel;
+    public virtual void Start()
+    {
+        this.currentCollider = ((BoxCollider2D) this.GetComponent(typeof(BoxCollider2D)));
+        this.cameraSound = ((AudioSource) ((Camera) Camera.main).GetComponent(typeof(AudioSource)));
+        this.currentVolumeLevel = this.cameraSound.volume;
+    }
+
+    public virtual void Update()
+    {
+        if (this.startFade)
+            {
+                if (this.cameraSound.volume > 0 && this.cameraSound.clip != this.newMelody)
+                    {
+                        AudioSource dfr78 = this.cameraSound;
+                        dfr78.volume = (float) (dfr78.volume - this.currentVolumeLevel / this.fadeTime * Time.deltaTime);
+                    }
+                else if (this.cameraSound.volume <= 0 && this.cameraSound.clip != this.newMelody)
+                {
+                    this.cameraSound.clip = this.newMelody;
+                    this.cameraSound.Play();
+                }
+                else if (this.cameraSound.volume <= this.currentVolumeLevel && this.cameraSound.clip == this.newMelody)
+                {
+                    AudioSource dfc79 = this.cameraSound;
+                    dfc79.volume = (float) (dfc79.volume + this.currentVolumeLevel / this.fadeTime * Time.deltaTime);
+                }
+            }
+    }
+
+    public virtual void OnTriggerEnter2D(Collider2D otherCollider)
+    {
+        PlayerScript player = ((PlayerScript) otherCollider.gameObject.GetComponent(typeof(PlayerScript)));
+        if ((bool)player)
+            {
+                this.startFade = true;
+            }
+    }
+}

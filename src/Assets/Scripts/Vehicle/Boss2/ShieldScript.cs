@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class al : MonoBehaviour {
+public class ShieldScript : MonoBehaviour {
 	private Animator animator;
 	private float shieldTime;
 	private SpriteRenderer render;

@@ -95,6 +95,7 @@ public class EndGame : MonoBehaviour
 			gameWinGui.SetActive(false);
 		}
 		gameOverGui.SetActive(true);
+		scoreCounters = gameOverGui.GetComponentsInChildren<GUIText>().ToList();
 		yield return new WaitForSeconds(1.5f);
 		gameEnd	=	true;
 		yield return new WaitForSeconds(1);
@@ -102,7 +103,7 @@ public class EndGame : MonoBehaviour
 		{
 			SaveProgress();
 		}
-		Application.LoadLevel("MenuScene");
+		Application.LoadLevel("MainMenu");
 	}
 	
 	//Star activation order from the prefab

@@ -13,4 +13,15 @@ public class Tutorial : MonoBehaviour
     {
         this.gui = GameObject.FindGameObjectWithTag("GUI");
     }
+
+    public virtual void OnTriggerEnter2D(Collider2D otherCollider)
+    {
+        PlayerScript player = ((PlayerScript) otherCollider.gameObject.GetComponent(typeof(PlayerScript)));
+        if ((bool)player)
+            {
+                this.tutorialGUI.SetActive(true);
+                this.gui.SetActive(false);
+                ((MenuButtons) this.tutorialGUI.GetComponentInChildren(typeof(MenuButtons))).SetTutorialVars(this.tutorialGUI, this.gui);
+            }
+    }
 }

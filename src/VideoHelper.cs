@@ -43,6 +43,15 @@ public class VideoHelper : MonoBehaviour
         }
     }
 
+    public virtual void SlideForward()
+    {
+        if (this.currentSlide < this.animators.Count - 1)
+        {
+            this.currentSlide++;
+            this.animators[this.currentSlide].gameObject.SetActive(true);
+        }
+    }
+
     public virtual void SlideBackward()
     {
         if (this.currentSlide > 0)

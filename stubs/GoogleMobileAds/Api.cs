@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plug-in (GoogleMobileAds.Api): no network and no ads.
-// A load completes on a later frame; what is loaded, shown, hidden or destroyed is printed.
+// A load completes half a second (30 frames) later; what is loaded, shown, hidden or destroyed is printed.
 using System;
 using UnityEngine;
 
@@ -37,7 +37,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Engine.AtFrame(1, () =>
+			Engine.AtFrame(30, () =>
 			{
 				Host.Log("ad: banner " + adUnitId + " loaded");
 				if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
@@ -58,7 +58,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Engine.AtFrame(1, () => { loaded = true; Host.Log("ad: interstitial " + adUnitId + " loaded"); });
+			Engine.AtFrame(30, () => { loaded = true; Host.Log("ad: interstitial " + adUnitId + " loaded"); });
 		}
 
 		public bool IsLoaded() { return loaded; }

@@ -15,6 +15,8 @@ public void Awake()
         AdRequest request = new AdRequest.Builder().Build();
         // Load the interstitial with the request.
         interstitial.LoadAd(request);
+        // count each level's start, so that every second level shows its interstitial
+        Options.InterstatialUpdate();
 }
 
 public void Update()
@@ -22,7 +24,6 @@ public void Update()
 if (interstitial != null && interstitial.IsLoaded() && isShown == true && Options.InterstatialShow())
 {
 interstitial.Show();
-Options.InterstatialUpdate();
 isShown = false;
 }
 }

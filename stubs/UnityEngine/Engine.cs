@@ -304,26 +304,36 @@ namespace UnityEngine
 			Component c = obj as Component;
 			if (go != null)
 			{
-				bool active = go.activeInHierarchy;
-				foreach (Component part in go.components.ToList()) DestroyComponent(part, active);
-				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-				go.destroyed = true;
+				// every OnDestroy runs while the hierarchy still stands, as in Unity
+				List<GameObject> tree = Tree(go).ToList();
+				foreach (GameObject part in tree)
+					foreach (Component component in part.components.ToList()) Disappear(component, part.activeInHierarchy);
+				foreach (GameObject part in tree)
+				{
+					foreach (Component component in part.components) component.destroyed = true;
+					part.destroyed = true;
+				}
 				go.transform.parent = null;
 			}
 			else if (c != null && !(c is Transform))
 			{
-				DestroyComponent(c, c.owner.activeInHierarchy);
+				Disappear(c, c.owner.activeInHierarchy);
+				c.destroyed = true;
 				c.owner.components.Remove(c);
 			}
 			else if (c == null) obj.destroyed = true;
 		}
 
-		static void DestroyComponent(Component c, bool active)
+		static IEnumerable<GameObject> Tree(GameObject go)
+		{
+			return new[] { go }.Concat(go.transform.children.ToList().SelectMany(child => Tree(child.gameObject)));
+		}
+
+		static void Disappear(Component c, bool active)
 		{
 			Behaviour b = c as Behaviour;
 			if (active && b != null && b.enableCalled) { b.enableCalled = false; Call(b, "OnDisable", null, false); }
 			if (c.awoken) Call(c, "OnDestroy", null, false);
-			c.destroyed = true;
 		}
 
 		static void EndOfFrame()

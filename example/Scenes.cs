@@ -278,7 +278,7 @@ public static class Scenes
 			foreach (System.Reflection.FieldInfo f in typeof(AudioController).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
 				f.SetValue(a, Host.Clip(f.Name, 0.5f));
 		});
-		Add<Health>(player, h => h.health = 10);
+		Add<Health>(player, h => h.health = 20);
 		Add<Scrolling>(player, s => { s.speed = new Vector2(3, 0); s.direction = new Vector2(1, 0); s.isLinkedToCamera = true; });
 		Add<PlayerScript>(player, p => { p.speed = new Vector2(8, 8); p.bombPrefab = bomb.transform; p.bombTreshhold = 100; });
 		GameObject gun1 = Make("Gun1", player, 0, 0), gun2 = Make("Gun2", player, 0, 0), gun3 = Make("Gun3", player, 0, 0);
@@ -358,7 +358,7 @@ public static class Scenes
 		for (int i = 0; i < 3; i++) Add<PolygonCollider2D>(boss, c => c.enabled = i == 0);
 		Add<Rigidbody2D>(boss);
 		Add<AudioController>(boss, a => { a.helperSound = Host.Clip("boss_phase", 0.3f); a.destroySound = Host.Clip("explosion", 1); });
-		Add<Health>(boss, h => { h.isEnemy = true; h.health = 40; h.scoreValue = 100; h.enemyExplosionVersion = 10; });
+		Add<Health>(boss, h => { h.isEnemy = true; h.health = 24; h.scoreValue = 100; h.enemyExplosionVersion = 10; });
 		Add<EnemyMovement>(boss, m => m.movementPattern = 14);
 		GameObject bombShot = Shot("BossBomb", 3, true, 5, 2);
 		bombShot.GetComponent<ShotParameters>().misslePrefab = enemyLaser.transform;
@@ -376,6 +376,6 @@ public static class Scenes
 		GameObject field = Make("AttackField", boss, -0.5f, 0);
 		Add<BoxCollider2D>(field, c => { c.isTrigger = true; c.size = new Vector2(1, 1); });
 		Add<AttackField>(field, a => { a.damage = 2; a.attackRate = 1; });
-		Add<Boss1>(boss, b => { b.stateHalf = Host.Art("boss_half", 300, 300); b.stateEnd = Host.Art("boss_end", 200, 200); });
+		Add<Boss1>(boss, b => { b.stateHalfShieldHP = 10; b.stateHalf = Host.Art("boss_half", 300, 300); b.stateEnd = Host.Art("boss_end", 200, 200); });
 	}
 }

@@ -125,10 +125,11 @@ public class LevelTests
 		{
 			s.Do("run 0.1");
 			Health health = s.Get<Health>("Player");
+			health.health = 9;
 			s.Shoot("Gun", s.Player.position + new Vector3(1.5f, 0, 0));
 			s.Do("run 0.3");
-			Assert.Equal(9, health.health);
-			Assert.Equal(9, Host.Drawn.Count(d => d.Value.name == "lives_bar"));
+			Assert.Equal(8, health.health);
+			Assert.Equal(4, Host.Drawn.Count(d => d.Value.name == "lives_bar"));
 			s.Shoot("SpecialGun6", s.Player.position + new Vector3(1.5f, 0, 0));
 			s.Do("run 0.3");
 			Assert.True(s.Get<GUITexture>("LimitMove").enabled);
@@ -155,15 +156,15 @@ public class LevelTests
 			s.Do("run 0.2");
 			Health health = boss.GetComponent<Health>();
 			Assert.True(health.enabled);
-			health.Damage(16);
+			health.Damage(10);
 			s.Do("run 3");
 			PolygonCollider2D[] colliders = boss.GetComponents<PolygonCollider2D>();
 			Assert.True(colliders[1].enabled && !colliders[0].enabled);
-			Assert.Equal(50, health.shieldHealth);
+			Assert.Equal(10, health.shieldHealth);
 			Assert.True(boss.GetComponentInChildren<ShieldScript>().renderer.enabled);
 			Assert.Equal("boss_half", boss.GetComponent<SpriteRenderer>().sprite.name);
 			health.ShieldDiasble();
-			health.Damage(health.health - 10);
+			health.Damage(health.health - 6);
 			s.Do("run 3");
 			Assert.True(colliders[2].enabled && !colliders[1].enabled);
 			Assert.Equal("boss_end", boss.GetComponent<SpriteRenderer>().sprite.name);
@@ -179,7 +180,7 @@ public class LevelTests
 			Health player = s.Get<Health>("Player");
 			s.Find("AttackField").transform.position = s.Player.position;
 			s.Do("run 0.1");
-			Assert.Equal(8, player.health);
+			Assert.Equal(18, player.health);
 		}
 	}
 

@@ -120,7 +120,7 @@ public class RuleTests
 			health.Freeze(5);
 			ShotParameters shot = s.Shoot("Gun", s.Player.position + new Vector3(1.5f, 0, 0));
 			s.Do("run 0.2");
-			Assert.Equal(10, health.health);
+			Assert.Equal(20, health.health);
 			Assert.True(shot);
 			Assert.False(shot.isEnemyShot);
 			Assert.Equal(0, shot.damage);
@@ -142,11 +142,11 @@ public class RuleTests
 			boss.Freeze(60);
 			s.Shoot("Barrel2", boss.transform.position - new Vector3(3, 0, 0));
 			s.Do("run 0.3");
-			Assert.Equal(40, boss.health);
+			Assert.Equal(24, boss.health);
 			Assert.False(boss.GetComponentInChildren<CircleCollider2D>().enabled);
 			s.Shoot("Barrel2", boss.transform.position - new Vector3(3, 0, 0));
 			s.Do("run 0.3");
-			Assert.Equal(39, boss.health);
+			Assert.Equal(23, boss.health);
 		}
 	}
 
@@ -193,11 +193,11 @@ public class RuleTests
 			Health health = s.Get<Health>("Player");
 			s.Find("Kamikaze").transform.position = s.Player.position;
 			s.Do("run 0.1");
-			Assert.Equal(7, health.health);
+			Assert.Equal(17, health.health);
 			Assert.Null(s.Find("Kamikaze"));
 			s.Find("Shooter2").transform.position = s.Player.position;
 			s.Do("run 0.1");
-			Assert.Equal(1, health.health);
+			Assert.Equal(11, health.health);
 			Assert.Null(s.Find("Shooter2"));
 		}
 	}

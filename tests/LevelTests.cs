@@ -29,8 +29,9 @@ public class LevelTests
 			s.Do("press Fire2", "run 1.5");
 			Assert.NotNull(s.Find("Laser(Clone)"));
 			Assert.True(s.Printed("sound: shot"));
-			s.Do("run 1.5");
+			for (int i = 0; i < 30 && s.Find("Shooter1") != null; i++) s.Do("run 0.1");
 			Assert.Null(s.Find("Shooter1"));
+			Assert.NotNull(s.Find("enemyExplosion1(Clone)"));
 			Assert.True(s.Printed("sound: explosion"));
 		}
 	}
@@ -133,10 +134,10 @@ public class LevelTests
 			s.Shoot("SpecialGun6", s.Player.position + new Vector3(1.5f, 0, 0));
 			s.Do("run 0.3");
 			Assert.True(s.Get<GUITexture>("LimitMove").enabled);
-			Vector3 before = s.Player.position;
+			Vector3 before = s.Player.position - s.Camera;
 			s.Shoot("SpecialGun4", s.Player.position + new Vector3(1.5f, 0, 0));
 			s.Do("run 0.3");
-			Assert.True((before - s.Player.position).magnitude > 0.5f);
+			Assert.True((before - (s.Player.position - s.Camera)).magnitude > 0.5f);
 			health.health = 1;
 			s.Shoot("Gun", s.Player.position + new Vector3(1.5f, 0, 0));
 			s.Do("run 0.3");

@@ -57,6 +57,9 @@ public class MenuTests
 	{
 		using (Session s = new Session("MainMenu"))
 		{
+			Rect play = s.Get<GUITexture>("Play").GetScreenRect();
+			Assert.Equal(144, play.width, 1);
+			Assert.Equal(72, play.height, 1);
 			s.Do("tap Play", "run 0.2");
 			Assert.NotNull(s.Find("ZoneList"));
 			Assert.Null(s.Find("MainMenu"));

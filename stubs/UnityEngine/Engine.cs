@@ -164,36 +164,20 @@ namespace UnityEngine
 		// ---- coroutines and timers ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner };
-			co.stack.Push(routine);
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			Step(co);
 			if (!co.done) coroutines.Add(co);
 			return co;
 		}
 
+		// Runs to the next yield: null waits a frame, WaitForSeconds that long in scaled time.
 		static void Step(Coroutine co)
 		{
 			co.lastFrame = frame;
-			co.waitUntil = 0;
-			co.waitFor = null;
-			while (true)
-			{
-				IEnumerator top = co.stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Report(e, co.owner, "coroutine"); co.done = true; return; }
-				if (!more)
-				{
-					co.stack.Pop();
-					if (co.stack.Count == 0) { co.done = true; return; }
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
-				if (y is WaitForSeconds) co.waitUntil = (float)(Time.timeValue + ((WaitForSeconds)y).seconds);
-				co.waitFor = y as Coroutine;
-				return;
-			}
+			try { co.done = !co.routine.MoveNext(); }
+			catch (Exception e) { Report(e, co.owner, "coroutine"); co.done = true; return; }
+			WaitForSeconds wait = co.done ? null : co.routine.Current as WaitForSeconds;
+			co.waitUntil = wait == null ? 0 : (float)(Time.timeValue + wait.seconds);
 		}
 
 		static void RunCoroutines()
@@ -202,7 +186,7 @@ namespace UnityEngine
 			{
 				if (co.done) continue;
 				if (!co.owner || !co.owner.owner.activeInHierarchy) { co.done = true; continue; }
-				if (co.lastFrame == frame || co.waitUntil - Time.timeValue > 1e-4 || (co.waitFor != null && !co.waitFor.done)) continue;
+				if (co.lastFrame == frame || co.waitUntil - Time.timeValue > 1e-4) continue;
 				Step(co);
 			}
 			coroutines.RemoveAll(co => co.done);

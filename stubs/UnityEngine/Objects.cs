@@ -166,9 +166,8 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal float waitUntil;
-		internal Coroutine waitFor;
 		internal int lastFrame;
 		internal bool done;
 	}

@@ -81,9 +81,9 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Prefab(string name, float width, float height, string tag = "Untagged")
+	static GameObject Prefab(string name, float width, float height)
 	{
-		return Host.Prefab(Sprite(name, null, 0, 0, width, height, tag));
+		return Host.Prefab(Sprite(name, null, 0, 0, width, height));
 	}
 
 	// ---- MainMenu ----
@@ -331,7 +331,7 @@ public static class Scenes
 		int[] specials = { 4, 6, 7, 8 };
 		for (int i = 0; i < 4; i++) Barrel("SpecialGun" + specials[i], trickster, 0.1f * i, Shot("SpecialShot" + specials[i], specials[i], true, 6, 0), 2 + i * 0.5f);
 		Add<MusicFade>(Trigger("MusicFade", 52), m => m.newMelody = Host.Clip("music_boss", 60));
-		Boss(enemyLaser, laser);
+		Boss(enemyLaser);
 
 		// pause, end of level and ads
 		GameObject pauseScreen = MakeScreen("PauseScreen", null, false);
@@ -352,7 +352,7 @@ public static class Scenes
 		Add<AdHelperGame>(Make("AdHelperGame", null, 0, 0), a => a.adUnitIDIntersatial = "level-interstitial");
 	}
 
-	static void Boss(GameObject enemyLaser, GameObject laser)
+	static void Boss(GameObject enemyLaser)
 	{
 		GameObject boss = Sprite("Boss", null, 64, 0, 3, 3, "Enemy");
 		for (int i = 0; i < 3; i++) Add<PolygonCollider2D>(boss, c => c.enabled = i == 0);

@@ -74,6 +74,14 @@ public static class Scenes
 		return go;
 	}
 
+	// a zone, level or video button: open or locked by its saved key (LevelProgressDetection)
+	static GameObject Lockable(GameObject button)
+	{
+		button.GetComponent<ControllerGUIButton>().inactiveImage = Art(button.name + "_inactive");
+		Add<LevelProgressDetection>(button);
+		return button;
+	}
+
 	static GameObject MakeScreen(string name, GameObject parent, bool active)
 	{
 		GameObject go = Make(name, parent, 0, 0);
@@ -122,21 +130,20 @@ public static class Scenes
 
 		for (int z = 1; z <= 4; z++)
 		{
-			GameObject zoneButton = MenuButton("Zone_" + z, zoneList, 0.2f * z, 0.5f, "DisplayGuiSet", zones[z - 1]);
-			Add<LevelProgressDetection>(zoneButton);
+			GameObject zoneButton = Lockable(MenuButton("Zone_" + z, zoneList, 0.2f * z, 0.5f, "DisplayGuiSet", zones[z - 1]));
 			GameObject stars = Make("StarCount", zoneButton, 0, -0.6f);
 			Add<GUIText>(stars);
 			Add<StarChapter>(stars);
 			for (int i = 0; i < 10; i++)
 			{
 				string level = "Level_" + z + i;
-				GameObject levelButton = MenuButton(level, zones[z - 1], 0.15f + 0.17f * (i % 5), i < 5 ? 0.6f : 0.45f, "LoadLevel", null, level);
+				GameObject levelButton = Lockable(MenuButton(level, zones[z - 1], 0.15f + 0.17f * (i % 5), i < 5 ? 0.6f : 0.45f, "LoadLevel", null, level));
 				GameObject starsLevel = Make("StarsLevel", levelButton, 0, -0.6f);
 				for (int s = 1; s <= 3; s++) Add<GUITexture>(Make("Star" + s, starsLevel, -0.3f + 0.3f * (s - 1), 0), g => g.texture = Art("star"));
 				Add<StarLevel>(starsLevel);
 			}
-			MenuButton("Video_" + z + "1", zones[z - 1], 0.3f, 0.25f, "LoadLevel", null, "Video_" + z + "1");
-			MenuButton("Video_" + z + "2", zones[z - 1], 0.7f, 0.25f, "LoadLevel", null, "Video_" + z + "2");
+			Lockable(MenuButton("Video_" + z + "1", zones[z - 1], 0.3f, 0.25f, "LoadLevel", null, "Video_" + z + "1"));
+			Lockable(MenuButton("Video_" + z + "2", zones[z - 1], 0.7f, 0.25f, "LoadLevel", null, "Video_" + z + "2"));
 			MenuButton("Return", zones[z - 1], 0.1f, 0.1f, "DisplayGuiSet", zoneList);
 		}
 		MenuButton("Return", zoneList, 0.1f, 0.1f, "DisplayGuiSet", main);

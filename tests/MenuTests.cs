@@ -86,10 +86,18 @@ public class MenuTests
 			Assert.Equal("05/30", s.Find("Zone_1").GetComponentInChildren<GUIText>().text);
 			Assert.NotNull(s.Find("Zone_2").GetComponentInChildren<GUIText>());
 			Assert.Null(s.Find("Zone_3").GetComponentInChildren<GUIText>());
+			s.Do("tap Zone_3", "run 0.2");
+			Assert.Null(s.Find("Zone3"));
+			Assert.Equal("Zone_3_inactive", s.Get<GUITexture>("Zone_3").texture.name);
 			s.Do("tap Zone_1", "run 0.2");
 			Assert.Equal(3, s.Find("Level_10").GetComponentsInChildren<GUITexture>().Length - 1);
 			Assert.Equal(2, s.Find("Level_11").GetComponentsInChildren<GUITexture>().Length - 1);
 			Assert.Null(s.Find("Level_12").GetComponentInChildren<StarLevel>());
+			Assert.Equal("Level_12_inactive", s.Get<GUITexture>("Level_12").texture.name);
+			s.Do("tap Level_12", "run 0.1");
+			Assert.False(s.Printed("scene: Level_12 loaded"));
+			s.Do("tap Level_11");
+			Assert.True(s.Printed("scene: Level_11 loaded"));
 		}
 	}
 

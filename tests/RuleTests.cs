@@ -203,7 +203,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void OpenZonesOpenTheirFirstLevelAndAnOpenFirstLevelOpensItsZone()
+	public void OpenZonesOpenTheirFirstLevelAndVideoAndAnOpenFirstLevelOpensItsZone()
 	{
 		using (Session s = new Session("MainMenu"))
 		{
@@ -213,8 +213,10 @@ public class RuleTests
 			Assert.Equal(1, PlayerPrefs.GetInt("Level_10"));
 			Assert.Equal(1, PlayerPrefs.GetInt("Zone_2"));
 			Assert.Equal(1, PlayerPrefs.GetInt("Level_30"));
+			Assert.Equal(1, PlayerPrefs.GetInt("Video_21"));
 			Assert.False(PlayerPrefs.HasKey("Zone_4"));
 			Assert.False(PlayerPrefs.HasKey("Level_40"));
+			Assert.False(PlayerPrefs.HasKey("Video_41"));
 		}
 	}
 

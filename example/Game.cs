@@ -1,4 +1,4 @@
-// The start's commands (shared/JOBS.md): it feeds the input to the engine stand-in, runs the frames and prints.
+// The start's commands (README, The start): it feeds the input to the engine stand-in, runs the frames and prints.
 using System;
 using System.Collections;
 using System.Globalization;

@@ -78,5 +78,7 @@ public class Options : MonoBehaviour
     public static void InterstatialUpdate()
     {
         interstatialIndx = (interstatialIndx + 1) % 2;
+        PlayerPrefs.SetInt("Interstatial", interstatialIndx);
+        PlayerPrefs.Save();
     }
 }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-14 of shared/JOBS.md: the level scene, played through the start's commands.
+// The level scene's jobs (README), played through the start's commands.
 public class LevelTests
 {
 	[Fact]
@@ -331,13 +331,24 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void InterstitialShowsOnEverySecondLevel()
+	public void InterstitialShowsOnEverySecondLevelStartedFromTheMenuAlsoAcrossStarts()
 	{
-		using (Session s = new Session("Level_10"))
+		string[] round = { "tap Play", "run 0.2", "tap Zone_1", "run 0.2", "tap Level_10", "run 1", "key escape", "run 0.5", "tap ToMainMenu", "run 0.2" };
+		using (Session s = new Session("MainMenu"))
 		{
-			s.Do("run 1", "load Level_11", "run 1", "load Level_12", "run 1");
-			Assert.Equal(2, s.Log.Count(l => l == "ad: interstitial level-interstitial shown"));
-			Assert.Equal("ad: interstitial level-interstitial shown", s.Log.Last(l => l.StartsWith("ad:") || l.StartsWith("scene:")));
+			int[] shown = new int[3];
+			for (int i = 0; i < 3; i++)
+			{
+				s.Do(round);
+				shown[i] = s.Log.Count(l => l == "ad: interstitial level-interstitial shown");
+			}
+			Assert.Equal(new[] { 1, 1, 2 }, shown);
+			using (Session next = new Session("MainMenu", s.PrefsPath))
+			{
+				next.Do(round);
+				Assert.True(next.Printed("scene: Level_10 loaded"));
+				Assert.False(next.Printed("ad: interstitial level-interstitial shown"));
+			}
 		}
 	}
 }

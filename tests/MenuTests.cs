@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15-21 of shared/JOBS.md: the menu and the story slides, played through the start's commands.
+// The menu's and the story slides' jobs (README), played through the start's commands.
 public class MenuTests
 {
 	[Fact]

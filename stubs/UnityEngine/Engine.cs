@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 player loop, written from what the scripts rely on (shared/ENGINE.md):
+// Stand-in for the Unity 4 player loop, written from what the scripts rely on (README, Stand-ins in stubs/):
 // life cycle by method name, coroutines, Invoke, SendMessage, Instantiate, Destroy, scene loads and 2-D contacts.
 using System;
 using System.Collections;

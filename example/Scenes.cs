@@ -318,6 +318,7 @@ public static class Scenes
 		PowerUpAt("PowerUpRepair", 16, 3, 3);
 		PowerUpAt("PowerUpShield", 19, 4, 5);
 		PowerUpAt("PowerUpSlomo", 22, 5, 3);
+		PowerUpAt("PowerUpRockets", 25, 1, 3);
 		Barrel("Gun", Ship("Shooter1", null, 14, 0, 1, 2, 20), 0, enemyLaser, 1.5f);
 		Barrel("Gun", Ship("Shooter2", null, 20, 1, 10, 2, 20), 0, enemyLaser, 1.5f);
 		GameObject split = Ship("SplitShip", null, 0, 0, 1, 1, 10);

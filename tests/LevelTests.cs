@@ -37,7 +37,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void PowerUpsGiveWeaponLevelRepairShieldAndSlowMotion()
+	public void PowerUpsGiveWeaponLevelRepairShieldSlowMotionAndRockets()
 	{
 		using (Session s = new Session("Level_10"))
 		{
@@ -55,6 +55,10 @@ public class LevelTests
 			Assert.True(s.Get<SpriteRenderer>("Shield").enabled);
 			s.Do("run 1");
 			Assert.Equal(0.5f, Time.timeScale);
+			s.Do("run 2");
+			Assert.Equal(3, player.playerGun);
+			s.Do("press Fire2", "run 0.2");
+			Assert.NotNull(s.Find("Rocket(Clone)"));
 		}
 	}
 

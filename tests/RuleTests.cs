@@ -40,6 +40,20 @@ public class RuleTests
 		}
 	}
 
+	[Fact]
+	public void RocketBurstHoldsAsManyRocketsAsTheGunLevel()
+	{
+		using (Session s = new Session("Level_10"))
+		{
+			PlayerScript player = s.Get<PlayerScript>("Player");
+			player.playerGun = 3;
+			s.Do("run 0.1");
+			player.gunLevel = 3;
+			s.Do("run 0.1", "press Fire2", "run 0.5");
+			Assert.Equal(3, Host.ActiveObjects.Count(o => o.name == "Rocket(Clone)"));
+		}
+	}
+
 	[Theory]
 	[InlineData(234, 3)]
 	[InlineData(195, 2)]

@@ -23,6 +23,7 @@ public class EndGame : MonoBehaviour
 	private AudioSource soundSource;			//The sound you hear when the score number is ticking on and off with each point
 	
 	private bool gameEnd = false;
+	private bool gameEnding = false;
 	
 	public virtual void Start()
 	{
@@ -37,11 +38,11 @@ public class EndGame : MonoBehaviour
 	{
 		if (!gameEnd)
 		{
-			if (player == null)
+			if (player == null && !gameEnding)
 			{
 				StartCoroutine(GameEnd(false));
 			}
-			else if (lastEnemy == null)
+			else if (lastEnemy == null && !gameEnding)
 			{
 				StartCoroutine(GameEnd(true));		
 			}
@@ -83,6 +84,7 @@ public class EndGame : MonoBehaviour
 	//Game has ended and it updates all that needs to be updated just before ending
 	public virtual IEnumerator GameEnd(bool isWin)
 	{
+		gameEnding = true;
 		yield return new WaitForSeconds(3);
 		ingameGui.SetActive(false);
 		if (isWin)

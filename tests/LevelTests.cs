@@ -173,6 +173,8 @@ public class LevelTests
 			s.Do("run 3");
 			Assert.True(colliders[2].enabled && !colliders[1].enabled);
 			Assert.Equal("boss_end", boss.GetComponent<SpriteRenderer>().sprite.name);
+			s.Do("run 4.5");
+			Assert.InRange(boss.GetComponent<EnemyMovement>().speed.x, 3, 4);
 		}
 	}
 
@@ -257,6 +259,7 @@ public class LevelTests
 			Assert.Equal(1, PlayerPrefs.GetInt("Level_11"));
 			Assert.Equal(2, PlayerPrefs.GetInt("StarsLevel_10"));
 			Assert.Equal(score.GetScore(), PlayerPrefs.GetInt("ScoreLevel_10"));
+			Assert.DoesNotContain(s.Log, l => l.StartsWith("exception in EndGame"));
 		}
 	}
 

@@ -54,6 +54,28 @@ public class RuleTests
 		}
 	}
 
+	[Fact]
+	public void AutoAimKeepsItsTargetWhileItLives()
+	{
+		using (Session s = new Session("Level_10"))
+		{
+			s.Do("run 0.1");
+			s.Find("Shooter1").transform.position = new Vector3(s.Camera.x + 3, 2, 0);
+			s.Find("Shooter2").transform.position = new Vector3(s.Camera.x + 5, -2, 0);
+			s.Do("run 0.1");
+			Shooting barrel = s.Find("Gun1").GetComponentsInChildren<Shooting>().First(b => b.enabled);
+			barrel.isAutoAim = true;
+			GameObject[] targets = new GameObject[30];
+			for (int i = 0; i < 30; i++)
+			{
+				s.Do("run 0.017");
+				targets[i] = Session.Field<GameObject>(barrel, "target");
+			}
+			Assert.NotNull(targets[0]);
+			Assert.All(targets, t => Assert.Same(targets[0], t));
+		}
+	}
+
 	[Theory]
 	[InlineData(234, 3)]
 	[InlineData(195, 2)]

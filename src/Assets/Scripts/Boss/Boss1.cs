@@ -90,7 +90,7 @@ public class Boss1 : MonoBehaviour
             {
                 case (2): BossOneFull(); break;
                 case (1): BossOneHalf(); break;
-                case (0): StartCoroutine(BossOneEnd()); break;
+                case (0): if (attackAlowed) StartCoroutine(BossOneEnd()); break;
             }
         }
     }
@@ -136,10 +136,12 @@ public class Boss1 : MonoBehaviour
     {
         if (railGun.GetShotCoolDown() <= 0 || movement.speed == new Vector2(stateFullSpeed, stateFullSpeed))
         {
+            attackAlowed = false;
             movement.speed = new Vector2(stateFullSpeed, stateFullSpeed);
             railGun.Attack(true);
             yield return new WaitForSeconds(railGun.burstLength * railGun.burstRate * 2.5f);
             movement.speed += new Vector2(stateEndSpeed, stateEndSpeed) * Time.deltaTime;
+            attackAlowed = true;
         }
         else
         {

@@ -173,7 +173,7 @@ public class Shooting : MonoBehaviour {
 		} else {
 			@transform.rotation = Quaternion.identity;
 		}
-		GetTarget();
+		if (target == null) GetTarget();
 	}
 
 	//Get target for auto-aiming

@@ -23,22 +23,29 @@ public class Game
 		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return;
 		string arg = w.Length > 1 ? w[1] : null;
-		switch (w[0])
+		try
 		{
-			case "run": Host.Run(Number(arg)); break;
-			case "axis": Host.SetAxis(arg, Number(w[2])); break;
-			case "press": Host.SetButton(arg, true); break;
-			case "release": Host.SetButton(arg, false); break;
-			case "key": Host.Key(arg); Host.Run(1 / 60f); break;
-			case "click": Host.Click(); Host.Run(1 / 60f); break;
-			case "touch": Host.Touch(Number(arg), Number(w[2])); Host.Run(1 / 60f); break;
-			case "lift": Host.Lift(); Host.Run(1 / 60f); break;
-			case "tap": Tap(arg); break;
-			case "focus": Host.Focus(); break;
-			case "show": if (arg == null) ShowAll(); else Show(arg); break;
-			case "prefs": foreach (var p in Host.Prefs) Host.Log("pref " + p.Key + " = " + p.Value); break;
-			case "load": Application.LoadLevel(arg); Host.Run(1 / 60f); break;
-			default: Host.Log("unknown command: " + line); break;
+			switch (w[0])
+			{
+				case "run": Host.Run(Number(arg)); break;
+				case "axis": Host.SetAxis(arg, Number(w[2])); break;
+				case "press": Host.SetButton(arg, true); break;
+				case "release": Host.SetButton(arg, false); break;
+				case "key": Host.Key(arg); Host.Run(1 / 60f); break;
+				case "click": Host.Click(); Host.Run(1 / 60f); break;
+				case "touch": Host.Touch(Number(arg), Number(w[2])); Host.Run(1 / 60f); break;
+				case "lift": Host.Lift(); Host.Run(1 / 60f); break;
+				case "tap": Tap(arg); break;
+				case "focus": Host.Focus(); break;
+				case "show": if (arg == null) ShowAll(); else Show(arg); break;
+				case "prefs": foreach (var p in Host.Prefs) Host.Log("pref " + p.Key + " = " + p.Value); break;
+				case "load": Application.LoadLevel(arg); Host.Run(1 / 60f); break;
+				default: Host.Log("unknown command: " + line); break;
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentNullException)
+		{
+			Host.Log("bad command: " + line);
 		}
 	}
 

@@ -115,7 +115,7 @@ public class EnemyScript : MonoBehaviour
 	
 	public virtual void OnDestroy()
 	{
-		if (isBifurcation)
+		if (isBifurcation && health.health <= 0)
 		{
 			Bifurcate();
 		}

@@ -69,5 +69,7 @@ namespace GoogleMobileAds.Api
 			loaded = false;
 			Host.Log("ad: interstitial " + adUnitId + " shown");
 		}
+
+		public void Destroy() { Host.Log("ad: interstitial " + adUnitId + " destroyed"); }
 	}
 }

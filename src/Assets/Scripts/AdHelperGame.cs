@@ -27,4 +27,9 @@ interstitial.Show();
 isShown = false;
 }
 }
+
+public void OnDestroy()
+{
+interstitial.Destroy();
+}
 }

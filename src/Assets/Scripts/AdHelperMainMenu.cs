@@ -30,6 +30,7 @@ SetCurrentAd();
 bannerView = new BannerView(adUnitIDSmall, currentAd, AdPosition.Top);	
     AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);
+        bannerView.AdLoaded += (sender, args) => LoadComplete();
 
 				button = gameObject.GetComponentInChildren<GUITexture>();
 				button.enabled = false;
@@ -37,7 +38,6 @@ bannerView = new BannerView(adUnitIDSmall, currentAd, AdPosition.Top);
 	SetButtonPosition();
 	}
 	public void FixedUpdate () {
-				if (!isLoaded)bannerView.AdLoaded += (sender, args) => LoadComplete();
 				if (timer > 0)timer -= Time.deltaTime;// small banner show/hide timer
 				if (timer <= 0 && isShown ==false && isLoaded == true)
 				{
@@ -153,6 +153,7 @@ bannerView = new BannerView(adUnitIDSmall, currentAd, AdPosition.Top);
 	public void StartInterstatial()// run intersatial
 	{
 	interstatialTimer = 45;
+	if (interstitial != null) interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitIDIntersatial);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -173,5 +174,6 @@ bannerView = new BannerView(adUnitIDSmall, currentAd, AdPosition.Top);
 	public void OnDestroy()
 	{
 	bannerView.Destroy();
+	if (interstitial != null) interstitial.Destroy();
 	}
 }

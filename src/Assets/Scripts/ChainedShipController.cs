@@ -16,7 +16,7 @@ public class ChainedShipController : MonoBehaviour
 	private float awakeDistanceX;
 	private float awakeDistanceY;
 	
-	private int defaultMovement;
+	private Dictionary<Health, int> defaultMovement = new Dictionary<Health, int>();
 	
 	private bool isAlive = true;
 	private bool isEnabled;
@@ -29,7 +29,7 @@ public class ChainedShipController : MonoBehaviour
 		ships = gameObject.GetComponentsInChildren<Health>().OrderBy(a => a.gameObject.transform.position.y).ToList();
 		foreach(Health ship in ships)
 		{
-			defaultMovement = ship.gameObject.GetComponent<EnemyMovement>().movementPattern;
+			defaultMovement[ship] = ship.gameObject.GetComponent<EnemyMovement>().movementPattern;
 			ship.gameObject.GetComponent<EnemyMovement>().movementPattern = 20;
 			ship.gameObject.GetComponent<EnemyScript>().AllowAttack(true);
 		}
@@ -111,12 +111,12 @@ public class ChainedShipController : MonoBehaviour
 		Vector2 moveFirst = new Vector2 (0, 0);
 		Vector2 moveSecond = new Vector2 (0, 0);
 
-		if (ships[0].transform.localPosition.x <= ships[1].transform.localPosition.x)
+		if (ships[0].transform.localPosition.x < ships[1].transform.localPosition.x)
 		{
 			moveFirst.x = -1.4f*stableSpeed.x*Time.deltaTime;
 			moveSecond.x = -0.8f*stableSpeed.x*Time.deltaTime;
 		}
-		else if (ships[0].transform.localPosition.x >= ships[1].transform.localPosition.x)
+		else if (ships[0].transform.localPosition.x > ships[1].transform.localPosition.x)
 		{
 			moveFirst.x = -0.8f*stableSpeed.x*Time.deltaTime;
 			moveSecond.x = -1.4f*stableSpeed.x*Time.deltaTime;
@@ -155,7 +155,7 @@ public class ChainedShipController : MonoBehaviour
 		if(ships.Count() == 1 && isAlive == true)
 		{
 			isAlive = false;
-			ships[0].gameObject.GetComponent<EnemyMovement>().movementPattern = defaultMovement;
+			ships[0].gameObject.GetComponent<EnemyMovement>().movementPattern = defaultMovement[ships[0]];
 			ships[0].gameObject.GetComponent<EnemyScript>().AllowAttack(true);
 			Destroy(chainSprite.gameObject);
 			Destroy(chain.gameObject);

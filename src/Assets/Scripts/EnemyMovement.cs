@@ -227,9 +227,9 @@ public class EnemyMovement : MonoBehaviour
 		else 
 		{
 			if (initPosition.y > point.y)
-				point += new Vector3(-1.0f, -0.6f, transform.position.z);
+				point += new Vector3(-1.0f, -0.6f, 0);
 			else
-				point += new Vector3(-1.0f, 0.6f, transform.position.z);
+				point += new Vector3(-1.0f, 0.6f, 0);
 			transform.position = Vector3.MoveTowards(transform.position, point, speed.x * Time.deltaTime);
 		}
 	}

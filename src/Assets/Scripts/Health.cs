@@ -55,6 +55,7 @@ rollBackTime -=Time.deltaTime;
 }
 
 public void Damage (int damage) {
+if (health <= 0) return; // already destroyed this frame
 if (freezeTime <= 0 ) health -= damage;
 Vector3 pos = default(Vector3);
 

@@ -59,6 +59,7 @@ public class Shooting : MonoBehaviour {
 			}
 			else if (!isBurst)
 			{
+				bullets.Clear();
 				SingleShot();
 				shootCoolDown = shootingRate;
 			}

@@ -42,6 +42,7 @@ public class SpecialEffects : MonoBehaviour {
 		GameObject effectObject = null;
 		effectObject = this.GetType().GetField(effect).GetValue(this) as GameObject;
 		targetObject = target;
+		speed = 4;
 		StartEffect(effectObject,position);
 	}
 	

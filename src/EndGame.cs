@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class EndGame : MonoBehaviour
@@ -49,13 +47,10 @@ public class EndGame : MonoBehaviour
 		}else{
 			Camera.main.GetComponent<AudioSource>().volume	-=	0.001f;
 		}
-		if (!(scoreCounters == null) && RuntimeServices.UnboxInt32(scoreCounters.Count) > 0)	
+		if (scoreCounters != null && scoreCounters.Count > 0)	
 		{
-			GUIText i;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(scoreCounters);
-			while (enumerator.MoveNext())
+			foreach (GUIText scoreCounter in scoreCounters)
 			{
-				i = ((GUIText)Boo.Lang.Runtime.RuntimeServices.Coerce(enumerator.Current, typeof(GUIText)));
 				//To extend the time the numbers stay until all are in ('count = 50' for checking)
 				if (currentScore + 50 < gameScore.GetScore())
 				{
@@ -70,8 +65,7 @@ public class EndGame : MonoBehaviour
 				{
 					currentScore++;
 				}
-				i.text = currentScore.ToString().PadLeft(5, '0');
-				UnityRuntimeServices.Update(enumerator, i);
+				scoreCounter.text = currentScore.ToString().PadLeft(5, '0');
 			}
 			//If it's in the middle of counting the number of points and original score hasn't been reached yet, play the sound
 			if (soundSource && !soundSource.isPlaying && currentScore < gameScore.GetScore() && Options.sound)	//Options Mechanism

@@ -87,15 +87,13 @@ public class JoystickCircle : MonoBehaviour {
 
 
 		if (! isThumbAreaAlwaysVisible) {
-			var alpha = 0;
 			var color = guiThumbArea.color;
-			color.a = alpha;
+			color.a = 0;
 			guiThumbArea.color = color;
 		}
 		if (! isThumbFingerAlwaysVisible) {
-			var alpha = 0;
 			var color = guiThumbFinger.color;
-			color.a = alpha;
+			color.a = 0;
 			guiThumbFinger.color = color;
 		}
 		Reset();
@@ -124,7 +122,7 @@ public class JoystickCircle : MonoBehaviour {
 		var time = 0f;
 		while (time <= timeToReturnBack) {
 			time += Time.deltaTime;
-			var timePercent = (float)Mathf.Clamp( (time/timeToReturnBack), 0, 1);
+			var timePercent = Mathf.Clamp( (time/timeToReturnBack), 0, 1);
 			var positionX = initialPositionX + ( (-initialPositionX) * timePercent);
 			var insetX = guiThumbFinger.pixelInset;
 			insetX.x = positionX;
@@ -162,17 +160,17 @@ public class JoystickCircle : MonoBehaviour {
 	
 
 	public virtual void showThumbFinger(Vector2 touchPositionFinger) {
-		var distanceTouchToCenter = (float)Vector2.Distance(touchPositionFinger, positionInitialThumbArea);
+		var distanceTouchToCenter = Vector2.Distance(touchPositionFinger, positionInitialThumbArea);
 
-		outputAngleRad = (float) Mathf.Atan2(touchPositionFinger.x - positionInitialThumbArea.x, touchPositionFinger.y - positionInitialThumbArea.y);
+		outputAngleRad = Mathf.Atan2(touchPositionFinger.x - positionInitialThumbArea.x, touchPositionFinger.y - positionInitialThumbArea.y);
 		outputXY = new Vector2(Mathf.Sin(outputAngleRad), Mathf.Cos(outputAngleRad));
 
 		
 		if (distanceTouchToCenter <= radiusThumbArea) {
 			if (forceOutputType == OutputForceType.Linear) {
-				outputForce = (float)distanceTouchToCenter / radiusThumbArea;
+				outputForce = distanceTouchToCenter / radiusThumbArea;
 			} else if (forceOutputType == OutputForceType.Cubic) {
-				outputForce = (float)(distanceTouchToCenter * distanceTouchToCenter) / (radiusThumbArea * radiusThumbArea);
+				outputForce = (distanceTouchToCenter * distanceTouchToCenter) / (radiusThumbArea * radiusThumbArea);
 			} else if (forceOutputType == OutputForceType.Exponential) {
 				outputForce = (Mathf.Exp(distanceTouchToCenter / radiusThumbArea) - 1) / (Mathf.Exp(1) - 1);
 			} else print ("Error - Unknown output force Type " + forceOutputType);

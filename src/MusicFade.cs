@@ -13,7 +13,7 @@ public class MusicFade : MonoBehaviour
     public virtual void Start()
     {
         this.currentCollider = ((BoxCollider2D) this.GetComponent(typeof(BoxCollider2D)));
-        this.cameraSound = ((AudioSource) ((Camera) Camera.main).GetComponent(typeof(AudioSource)));
+        this.cameraSound = ((AudioSource) Camera.main.GetComponent(typeof(AudioSource)));
         this.currentVolumeLevel = this.cameraSound.volume;
     }
 
@@ -23,8 +23,7 @@ public class MusicFade : MonoBehaviour
             {
                 if (this.cameraSound.volume > 0 && this.cameraSound.clip != this.newMelody)
                     {
-                        AudioSource dfr78 = this.cameraSound;
-                        dfr78.volume = (float) (dfr78.volume - this.currentVolumeLevel / this.fadeTime * Time.deltaTime);
+                        this.cameraSound.volume -= this.currentVolumeLevel / this.fadeTime * Time.deltaTime;
                     }
                 else if (this.cameraSound.volume <= 0 && this.cameraSound.clip != this.newMelody)
                 {
@@ -33,8 +32,7 @@ public class MusicFade : MonoBehaviour
                 }
                 else if (this.cameraSound.volume <= this.currentVolumeLevel && this.cameraSound.clip == this.newMelody)
                 {
-                    AudioSource dfc79 = this.cameraSound;
-                    dfc79.volume = (float) (dfc79.volume + this.currentVolumeLevel / this.fadeTime * Time.deltaTime);
+                    this.cameraSound.volume += this.currentVolumeLevel / this.fadeTime * Time.deltaTime;
                 }
             }
     }
@@ -42,7 +40,7 @@ public class MusicFade : MonoBehaviour
     public virtual void OnTriggerEnter2D(Collider2D otherCollider)
     {
         PlayerScript player = ((PlayerScript) otherCollider.gameObject.GetComponent(typeof(PlayerScript)));
-        if ((bool)player)
+        if (player)
             {
                 this.startFade = true;
             }

@@ -32,7 +32,7 @@ public class OptionButtons : MonoBehaviour
 		var buttonType = transform.name;
 		if (buttonType == "Graphics")
 		{
-			GetComponent<ControllerGUIButton>().SetImageNormal( ((Texture)graphicsLevels[Options.graphics]), ((Texture)graphicsLevelsActive[Options.graphics]) );
+			GetComponent<ControllerGUIButton>().SetImageNormal( graphicsLevels[Options.graphics], graphicsLevelsActive[Options.graphics] );
 			((GUITexture)GetComponent(typeof(GUITexture))).texture = graphicsLevels[Options.graphics];
 		}
 		else if (buttonType == "Music")
@@ -76,7 +76,7 @@ public class OptionButtons : MonoBehaviour
 		yield return new WaitForSeconds (0.1f);
 		var currentGraphicsLevel = Options.graphics;
 		Options.GraphicsLevel((currentGraphicsLevel + 1) % 3);
-		GetComponent<ControllerGUIButton>().SetImageNormal( ((Texture)graphicsLevels[Options.graphics]), ((Texture)graphicsLevelsActive[Options.graphics]) );
+		GetComponent<ControllerGUIButton>().SetImageNormal( graphicsLevels[Options.graphics], graphicsLevelsActive[Options.graphics] );
 		((GUITexture)GetComponent(typeof(GUITexture))).texture = graphicsLevels[Options.graphics];
 
 		Options.SaveOptions();

@@ -15,7 +15,7 @@ public class Options : MonoBehaviour
     public static void MusicOn(bool bol)
     {
         music = bol;
-        ((AudioSource) ((Camera) Camera.main).GetComponent(typeof(AudioSource))).mute = !bol;
+        ((AudioSource) Camera.main.GetComponent(typeof(AudioSource))).mute = !bol;
     }
 
     public static void SoundOn(bool bol)
@@ -69,8 +69,7 @@ public class Options : MonoBehaviour
 
     public static bool InterstatialShow()
     {
-        bool displayed = interstatialIndx == 1;
-        return displayed;
+        return interstatialIndx == 1;
     }
 
     public static void InterstatialUpdate()

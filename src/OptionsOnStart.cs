@@ -29,7 +29,7 @@ public class OptionsOnStart : MonoBehaviour
         if (Input.GetKeyDown("escape"))
         {
             this.Return();
-            if ((bool)this.audioEffect && !this.audioEffect.isPlaying && Options.sound)
+            if (this.audioEffect && !this.audioEffect.isPlaying && Options.sound)
             {
                 this.audioEffect.Play();
             }
@@ -43,8 +43,7 @@ public class OptionsOnStart : MonoBehaviour
 
     public virtual void Return()
     {
-        MenuButtons[] guiElements = null;
-        guiElements = this.GetComponentsInChildren<MenuButtons>();
+        MenuButtons[] guiElements = this.GetComponentsInChildren<MenuButtons>();
         foreach (MenuButtons element in guiElements)
         {
             if (element.gameObject.name == "Return")

@@ -6,7 +6,7 @@ using UnityEngine;
 [Serializable]
 public partial class PlayerScript : MonoBehaviour
 {
-    public Vector2 speed = new Vector2((float) 20, (float) 20);
+    public Vector2 speed = new Vector2(20, 20);
     public int gunLevel = 1;
     private int currentGunLevel;
     public int playerGun = 1;
@@ -54,7 +54,6 @@ public partial class PlayerScript : MonoBehaviour
 
     public virtual void Update()
     {
-        bool fireBool = true;
         float inputX;
         float inputY;
         if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0)
@@ -95,7 +94,7 @@ public partial class PlayerScript : MonoBehaviour
         {
             foreach (GunTypeComplect gun in this.guns)
             {
-                if (gun != null && gun.enabled == fireBool && this.limitFiringTimer <= 0)
+                if (gun != null && gun.enabled && this.limitFiringTimer <= 0)
                 {
                     gun.Fire(false, this.playerGun);
                 }
@@ -171,32 +170,31 @@ public partial class PlayerScript : MonoBehaviour
         {
             Health enemyHealth = (Health) this.GetComponent(typeof(Health));
             Vector3 weaponPositionPickup = new Vector3(this.transform.position.x + this.renderer.bounds.size.x / 2, this.transform.position.y, this.transform.position.z);
-            int powerUpTypeP = powerUp.powerUpType;
-            if (1 == powerUpTypeP)
+            if (powerUp.powerUpType == 1)
             {
                 this.playerGun = powerUp.powerUpValue;
                 this.specialEffectsHendler.ApplyEffect("takingWeapon", weaponPositionPickup, this.gameObject);
                 this.soundSource.PlayEffect("newWeaponSound");
             }
-            else if (2 == powerUpTypeP)
+            else if (powerUp.powerUpType == 2)
             {
                 this.gunLevel += powerUp.powerUpValue;
                 this.specialEffectsHendler.ApplyEffect("takingLevel", weaponPositionPickup, this.gameObject);
                 this.soundSource.PlayEffect("powerUpSound");
             }
-            else if (3 == powerUpTypeP)
+            else if (powerUp.powerUpType == 3)
             {
                 enemyHealth.Repair(powerUp.powerUpValue);
                 this.specialEffectsHendler.ApplyEffect("takingRepair", weaponPositionPickup, this.gameObject);
                 this.soundSource.PlayEffect("repairSound");
             }
-            else if (4 == powerUpTypeP)
+            else if (powerUp.powerUpType == 4)
             {
                 enemyHealth.Freeze(powerUp.powerUpValue * 1f);
                 this.specialEffectsHendler.ApplyEffect("takingFreeze", weaponPositionPickup, this.gameObject);
                 this.soundSource.PlayEffect("sheildSound");
             }
-            else if (5 == powerUpTypeP)
+            else if (powerUp.powerUpType == 5)
             {
                 this.slomocooldown = powerUp.powerUpValue * 1f;
                 this.specialEffectsHendler.ApplyEffect("takingSlomo", weaponPositionPickup, this.gameObject);
@@ -234,7 +232,6 @@ public partial class PlayerScript : MonoBehaviour
     public virtual void GunLevelChange(int level)
     {
         int maxGunLevel = 4;
-        bool fireBool = true;
         if (level > maxGunLevel)
         {
             level = maxGunLevel;
@@ -242,7 +239,7 @@ public partial class PlayerScript : MonoBehaviour
         }
         foreach (GunTypeComplect gun in this.guns)
         {
-            if (gun != null && gun.enabled == fireBool)
+            if (gun != null && gun.enabled)
             {
                 if (gun.isMultiBarrel)
                 {
@@ -281,11 +278,11 @@ public partial class PlayerScript : MonoBehaviour
 
     public virtual void OnDestroy()
     {
-        if ((bool) this.buttons)
+        if (this.buttons)
         {
             this.buttons.gameObject.SetActive(false);
         }
-        if ((bool) this.joystickCircle)
+        if (this.joystickCircle)
         {
             this.joystickCircle.gameObject.SetActive(false);
         }
@@ -293,18 +290,17 @@ public partial class PlayerScript : MonoBehaviour
 
     public virtual void StartCapabilityLimit(float time, int type)
     {
-        int t = type;
-        if (t == 6)
+        if (type == 6)
         {
             this.limitMovementTimer = time;
             this.limitMessages.StartShow(2, time);
         }
-        else if (t == 7)
+        else if (type == 7)
         {
             this.limitFiringTimer = time;
             this.limitMessages.StartShow(0, time);
         }
-        else if (t == 8)
+        else if (type == 8)
         {
             this.invertMovementTimer = time;
             this.limitMessages.StartShow(1, time);

@@ -6,8 +6,8 @@ using UnityEngine;
 [Serializable]
 public class Scrolling : MonoBehaviour
 {
-    public Vector2 speed = new Vector2((float) 5, (float) 5);
-    public Vector2 direction = new Vector2((float) -1, (float) 0);
+    public Vector2 speed = new Vector2(5, 5);
+    public Vector2 direction = new Vector2(-1, 0);
     public bool isLinkedToCamera;
     public bool isLooping;
     public bool hasParallax;
@@ -31,7 +31,7 @@ public class Scrolling : MonoBehaviour
 
     public virtual void Update()
     {
-        Vector3 movement = new Vector3(this.speed.x * this.direction.x, this.speed.y * this.direction.y, (float) 0);
+        Vector3 movement = new Vector3(this.speed.x * this.direction.x, this.speed.y * this.direction.y, 0);
         movement *= Time.deltaTime;
         this.transform.Translate(movement);
         if (this.isLinkedToCamera)
@@ -51,7 +51,7 @@ public class Scrolling : MonoBehaviour
                 if (this.hasParallax)
                 {
                     randomParallaxPosX = UnityEngine.Random.Range(-0.5f * (deltaX - firstChild.renderer.bounds.extents.x - secondChild.renderer.bounds.extents.x), 0.5f * (deltaX - firstChild.renderer.bounds.extents.x - secondChild.renderer.bounds.extents.x));
-                    yPosRange = UnityEngine.Random.Range(Camera.main.ViewportToWorldPoint(new Vector3((float) 0, (float) 0, 0.5f)).y - firstChild.position.y, Camera.main.ViewportToWorldPoint(new Vector3(1f, 1f, 0.5f)).y - firstChild.position.y);
+                    yPosRange = UnityEngine.Random.Range(Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0.5f)).y - firstChild.position.y, Camera.main.ViewportToWorldPoint(new Vector3(1f, 1f, 0.5f)).y - firstChild.position.y);
                 }
                 float halfDiagonal = Camera.main.orthographicSize * 2f;
                 float halfHorizontal = halfDiagonal * Screen.width / Screen.height;

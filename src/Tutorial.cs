@@ -15,7 +15,7 @@ public class Tutorial : MonoBehaviour
     public virtual void OnTriggerEnter2D(Collider2D otherCollider)
     {
         PlayerScript player = ((PlayerScript) otherCollider.gameObject.GetComponent(typeof(PlayerScript)));
-        if ((bool)player)
+        if (player)
             {
                 this.tutorialGUI.SetActive(true);
                 this.gui.SetActive(false);

@@ -39,10 +39,8 @@ if (shieldHealth > 0) Freeze(120);
 
 
 public void Update () {
-bool enabled = true;
-
 	if (freezeTime > 0) freezeTime -= Time.deltaTime;
-	if (shiedlEnabled == enabled && freezeTime <=0)ShieldDiasble();
+	if (shiedlEnabled && freezeTime <=0)ShieldDiasble();
 }
 
 public void FixedUpdate()
@@ -83,7 +81,7 @@ Vector3 pos = default(Vector3);
 
 public void OnTriggerEnter2D(Collider2D otherCollider)// when unit is hit with shot
 {
-ShotParameters shotScript = otherCollider.gameObject.GetComponent<ShotParameters>() as ShotParameters; // search if hit object has ShooParameters sctipt on it just to make sure that its shot
+ShotParameters shotScript = otherCollider.gameObject.GetComponent<ShotParameters>(); // search if hit object has ShooParameters sctipt on it just to make sure that its shot
 
 if (shotScript != null && this.isEnemy != shotScript.isEnemyShot) {// if hit object is a shot and belongs to the other side
 
@@ -134,7 +132,7 @@ Destroy(shotScript.gameObject);	// after hit destroy shot
 }
 }
 
-AttackField attackField = otherCollider.gameObject.GetComponent<AttackField>() as AttackField;
+AttackField attackField = otherCollider.gameObject.GetComponent<AttackField>();
 
 if (attackField != null && shiedlEnabled == true)
 {

@@ -199,7 +199,7 @@ public class Boss1 : MonoBehaviour
                     // sprite loader
                     rendererComponent.sprite = Sprite.Create(
                         stateHalf,
-                       new Rect(0f, 0f, (float)stateHalf.width, (float)stateHalf.height),
+                       new Rect(0f, 0f, stateHalf.width, stateHalf.height),
                        new Vector2(0.5f,0.5f));
 
                     health.shieldHealth = stateHalfShieldHP;
@@ -223,9 +223,9 @@ public class Boss1 : MonoBehaviour
                     // sprite loader
                     rendererComponent.sprite = Sprite.Create(
                         stateEnd,
-                       new Rect(0f, 0f, (float)stateEnd.width, (float)stateEnd.height),
+                       new Rect(0f, 0f, stateEnd.width, stateEnd.height),
                         new Vector2(0.5f, 0.5f));
-                    transform.localScale = new Vector3(((Texture2D)stateHalf).width * transform.localScale.x / ((Texture2D)stateEnd).width, ((Texture2D)stateHalf).width * transform.localScale.y / ((Texture2D)stateEnd).width, 1f);
+                    transform.localScale = new Vector3(stateHalf.width * transform.localScale.x / stateEnd.width, stateHalf.width * transform.localScale.y / stateEnd.width, 1f);
                 
                     movement.speed = new Vector2(stateEndSpeed, stateEndSpeed);
                     letalShots.Remove(usualBomb);

@@ -69,8 +69,7 @@ public class Shooting : MonoBehaviour {
 	//Is there any interval before shooting?
 	public virtual bool CanAttack(float coolDown)
 	{
-		var state = (coolDown<=0) ? true : false;
-		return state;
+		return coolDown <= 0;
 	}
 	
 	public virtual void SingleShot()
@@ -150,8 +149,7 @@ public class Shooting : MonoBehaviour {
 			var lookRotation = Quaternion.LookRotation(target.transform.position - transform.position, Vector3.up);
 			lookRotation.x = 0f;
 			lookRotation.y = 0;
-			var enemyType = "Player";
-			if(targetTag == enemyType){
+			if(targetTag == "Player"){
 				if(! (target.transform.position.x <= transform.position.x)) {
 					var eulerAngles = lookRotation.eulerAngles.z - 180;
 					var pos = lookRotation.eulerAngles;
@@ -160,19 +158,18 @@ public class Shooting : MonoBehaviour {
 					lookRotation.eulerAngles = pos;
 				}
 			}
-			enemyType = "Enemy";
-			if (targetTag == enemyType) {
+			if (targetTag == "Enemy") {
 				if(! (target.transform.position.x >= transform.position.x)) {
-					var eulerAngles_0 = lookRotation.eulerAngles.z - 180;
-					var pos_0 = lookRotation.eulerAngles;
+					var eulerAngles = lookRotation.eulerAngles.z - 180;
+					var pos = lookRotation.eulerAngles;
 					//shooting backwards
-					pos_0.z = eulerAngles_0;
-					lookRotation.eulerAngles = pos_0;
+					pos.z = eulerAngles;
+					lookRotation.eulerAngles = pos;
 				}
 			}
 			transform.rotation = Quaternion.Slerp(transform.rotation,lookRotation,Time.deltaTime * 10);
 		} else {
-			@transform.rotation = Quaternion.identity;
+			transform.rotation = Quaternion.identity;
 		}
 		if (target == null) GetTarget();
 	}

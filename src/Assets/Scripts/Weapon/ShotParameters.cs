@@ -42,9 +42,8 @@ public class ShotParameters : MonoBehaviour {
 
 	public virtual void Update () {
 		//movement 
-		var behaviour = behaviourType;
 		//homing
-		if (behaviour == 1) {
+		if (behaviourType == 1) {
 			Movement();
 			if (activeTarget == null) {
 				TargetCapture();
@@ -63,13 +62,13 @@ public class ShotParameters : MonoBehaviour {
 				}
 				transform.rotation = Quaternion.Slerp(transform.rotation,lookRotation,Time.deltaTime * 10);
 			}
-		} else if (behaviour == 2) {
+		} else if (behaviourType == 2) {
 			Movement();
 			//if passed destroydist, destroy shot
 			if (transform.position.x >= destroyDist) {
 				Destroy(gameObject);
 			}
-		} else if (behaviour == 3) {
+		} else if (behaviourType == 3) {
 			Movement();
 			if (transform.position.x >= destroyDist && !isEnemyShot) {
 				Destroy(gameObject);
@@ -107,7 +106,6 @@ public class ShotParameters : MonoBehaviour {
 	//Shots movement
 	public virtual void Movement () {
 		Vector3 diff;
-		diff = new Vector3();
 		//for wingsbutterfly
 		if (behaviourType == 5) {
 			index += Time.deltaTime;
@@ -124,11 +122,10 @@ public class ShotParameters : MonoBehaviour {
 
 	public virtual void OnDestroy () {
 		//No submunition for types zero and one
-		var behaviour = behaviourType;
-		if (behaviour == 0) {	
-		} else if (behaviour == 1) {
+		if (behaviourType == 0) {	
+		} else if (behaviourType == 1) {
 			//Cluster missiles - type two, spread in a circle
-		} else if (behaviour == 2) {
+		} else if (behaviourType == 2) {
 			for (var fi = 0f; fi < 360; fi += (Random.Range(0.85f,1.15f))*(360/(6*currentLevel))) {
 				var newShot = Instantiate(misslePrefab) as Transform;
 				newShot.position = transform.position;
@@ -142,9 +139,9 @@ public class ShotParameters : MonoBehaviour {
 				}
 			}
 			//A single submunition if behaviourType = 3
-		} else if (behaviour == 3) {
-			var newShot_0 = Instantiate(misslePrefab) as Transform;
-			newShot_0.position = transform.position;
+		} else if (behaviourType == 3) {
+			var newShot = Instantiate(misslePrefab) as Transform;
+			newShot.position = transform.position;
 		}
 	}
 

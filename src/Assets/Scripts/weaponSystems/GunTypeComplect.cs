@@ -17,10 +17,9 @@ else isMultiBarrel = false;
 }
 
 public void Fire(bool isEnemy, int gunType) {
-		bool enabled = true;
 		foreach (Shooting shot in shots)
 		{
-		if (shot != null && shot.enabled == enabled) shot.Attack(isEnemy);
+		if (shot != null && shot.enabled) shot.Attack(isEnemy);
 		}
 
 	}
@@ -29,27 +28,22 @@ public void GunLevel (int level) {
 int[] enabledGuns = new int[0];
 if (level == 0)
 {
-int[] enabled = new int[] {0};
-enabledGuns = enabled;
+enabledGuns = new int[] {0};
 }
 else if (level == 1)
 {
-int[] enabled2 = new int[] {2};
-enabledGuns = enabled2;
+enabledGuns = new int[] {2};
 }
 else if (level == 2) {
-int[] enabled3 = new int[] {0,1};
-enabledGuns = enabled3;
+enabledGuns = new int[] {0,1};
 }
 else if (level == 3)
 {
-int[] enabled4 = new int[] {2,3,4};
-enabledGuns = enabled4;
+enabledGuns = new int[] {2,3,4};
 }
 else if (level == 4)
 {
-int[] enabled5 = new int[] {0,1,3,4};
-enabledGuns = enabled5;
+enabledGuns = new int[] {0,1,3,4};
 }
 
 foreach (Shooting shot in shots)

@@ -39,8 +39,7 @@ public class SpecialEffects : MonoBehaviour {
 	
 	//Start effect
 	public virtual void ApplyEffect (string effect, Vector3 position, GameObject target) {
-		GameObject effectObject = null;
-		effectObject = this.GetType().GetField(effect).GetValue(this) as GameObject;
+		GameObject effectObject = this.GetType().GetField(effect).GetValue(this) as GameObject;
 		targetObject = target;
 		speed = 4;
 		StartEffect(effectObject,position);

@@ -13,7 +13,6 @@ public class ShieldScript : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		var isEnabled = true;
 		if (shieldTime > 0) {
 			shieldTime -= Time.deltaTime;
 		}
@@ -22,7 +21,7 @@ public class ShieldScript : MonoBehaviour {
 				animator.SetInteger("State",1);
 			}
 		}
-		if (shieldTime <= 0 && renderer.enabled == isEnabled) {
+		if (shieldTime <= 0 && renderer.enabled) {
 			StartShield(false);
 		}	
 	}

@@ -127,7 +127,7 @@ public class ControllerGUIButton : MonoBehaviour
 		}
 	}
 	
-	public virtual void SetInactive(bool bol)
+	public virtual void SetActive(bool bol)
 	{
 		isActive = bol;
 		if (isActive)

@@ -33,15 +33,15 @@ public class EnemyScript : MonoBehaviour
 		isActive = false;
 		enemyMovement.enabled = false;
 		health.enabled = false;
-		foreach (Shooting it in shots)
+		foreach (Shooting shot in shots)
 		{
-			it.enabled = false;
+			shot.enabled = false;
 		}
 		if (activateOnHit && engines.Count() > 0)
 		{
-			foreach (ParticleRenderer it2 in engines)
+			foreach (ParticleRenderer engine in engines)
 			{
-				it2.enabled = false;
+				engine.enabled = false;
 			}
 		}
 	}
@@ -57,11 +57,11 @@ public class EnemyScript : MonoBehaviour
 		}
 		else if (isActive)
 		{
-			foreach (Shooting it in shots)
+			foreach (Shooting shot in shots)
 			{
-				if (it != null && limitFiringTimer <= 0 && attackAlowed)
+				if (shot != null && limitFiringTimer <= 0 && attackAlowed)
 				{
-					it.Attack(true);
+					shot.Attack(true);
 				}
 			}
 		}
@@ -89,15 +89,15 @@ public class EnemyScript : MonoBehaviour
 		{
 			isActive = true;
 			enemyMovement.enabled = true;
-			foreach (Shooting it in shots)
+			foreach (Shooting shot in shots)
 			{
-				it.enabled = true;
+				shot.enabled = true;
 			}
 			if (engines != null && engines.Count() > 0)
 			{
-				foreach (ParticleRenderer it2 in engines)
+				foreach (ParticleRenderer engine in engines)
 				{
-					it2.enabled = true;
+					engine.enabled = true;
 				}
 			}
 		}
@@ -124,15 +124,15 @@ public class EnemyScript : MonoBehaviour
 	public virtual void Bifurcate()
 	{
 		float y = renderer.bounds.extents.y;
-		Vector3[] vector = new Vector3[]{new Vector3(0, y, 0), new Vector3(0, -1 * y, 0)};
-		Vector2[] vector2 = new Vector2[]{new Vector2(75, 75), new Vector2(75, -75)};
+		Vector3[] offsets = new Vector3[]{new Vector3(0, y, 0), new Vector3(0, -1 * y, 0)};
+		Vector2[] pushes = new Vector2[]{new Vector2(75, 75), new Vector2(75, -75)};
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject asd = Instantiate(newShips, transform.position + vector[i], Quaternion.identity) as GameObject;
-			EnemyMovement em = asd.GetComponent(typeof(EnemyMovement)) as EnemyMovement;
+			GameObject newShip = Instantiate(newShips, transform.position + offsets[i], Quaternion.identity) as GameObject;
+			EnemyMovement em = newShip.GetComponent(typeof(EnemyMovement)) as EnemyMovement;
 			em.isForbidenLeaveCamera = true;
 			em.ShutDown(1.75f);
-			em.Push(vector2[i]);
+			em.Push(pushes[i]);
 		}
 	}
 }

@@ -16,6 +16,6 @@ public partial class LevelProgressDetection : MonoBehaviour
 				PlayerPrefs.SetInt("Video_" + zone + "1", 1);
 			}
 		}
-		GetComponent<ControllerGUIButton>().SetInactive(PlayerPrefs.HasKey(gameObject.name));
+		GetComponent<ControllerGUIButton>().SetActive(PlayerPrefs.HasKey(gameObject.name));
 	}
 }

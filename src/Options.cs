@@ -58,10 +58,10 @@ public class Options : MonoBehaviour
         int accum = 0;
         for (int i = 0; i < 10; i++)
         {
-            string condition = "StarsLevel_" + zone + i.ToString();
+            string starsKey = "StarsLevel_" + zone + i.ToString();
             if (PlayerPrefs.HasKey("Level_" + zone + i.ToString()))
             {
-                accum += PlayerPrefs.GetInt(condition);
+                accum += PlayerPrefs.GetInt(starsKey);
             }
         }
         return accum;

@@ -48,7 +48,7 @@ public partial class PlayerScript : MonoBehaviour
         this.GunEnabling(this.playerGun);
         this.fireButton = this.buttons.GetComponentsInChildren<ControllerGUIButton>().OrderBy((button) => button.name).ToList()[1];
         this.bombButton = this.buttons.GetComponentsInChildren<ControllerGUIButton>().OrderBy((button) => button.name).ToList()[0];
-        this.bombButton.SetInactive(this.haveBomb);
+        this.bombButton.SetActive(this.haveBomb);
         this.joystickCircle.Reset();
     }
 
@@ -168,7 +168,7 @@ public partial class PlayerScript : MonoBehaviour
         PowerUp powerUp = ((PowerUp) otherCollider.gameObject.GetComponent(typeof(PowerUp)));
         if (powerUp != null)
         {
-            Health enemyHealth = (Health) this.GetComponent(typeof(Health));
+            Health playerHealth = (Health) this.GetComponent(typeof(Health));
             Vector3 weaponPositionPickup = new Vector3(this.transform.position.x + this.renderer.bounds.size.x / 2, this.transform.position.y, this.transform.position.z);
             if (powerUp.powerUpType == 1)
             {
@@ -184,13 +184,13 @@ public partial class PlayerScript : MonoBehaviour
             }
             else if (powerUp.powerUpType == 3)
             {
-                enemyHealth.Repair(powerUp.powerUpValue);
+                playerHealth.Repair(powerUp.powerUpValue);
                 this.specialEffectsHendler.ApplyEffect("takingRepair", weaponPositionPickup, this.gameObject);
                 this.soundSource.PlayEffect("repairSound");
             }
             else if (powerUp.powerUpType == 4)
             {
-                enemyHealth.Freeze(powerUp.powerUpValue * 1f);
+                playerHealth.Freeze(powerUp.powerUpValue * 1f);
                 this.specialEffectsHendler.ApplyEffect("takingFreeze", weaponPositionPickup, this.gameObject);
                 this.soundSource.PlayEffect("sheildSound");
             }
@@ -262,7 +262,7 @@ public partial class PlayerScript : MonoBehaviour
         float yOfWeapon = this.transform.position.y - this.renderer.bounds.size.y / 2;
         Vector3 weaponPositionAttack = new Vector3(xOfWeapon, yOfWeapon, this.transform.position.z);
         bomb.position = weaponPositionAttack;
-        this.bombButton.SetInactive(this.haveBomb);
+        this.bombButton.SetActive(this.haveBomb);
     }
 
     public virtual void BombDetection()
@@ -272,7 +272,7 @@ public partial class PlayerScript : MonoBehaviour
         {
             this.haveBomb = true;
             this.bombActiveThreshold += this.bombTreshhold;
-            this.bombButton.SetInactive(this.haveBomb);
+            this.bombButton.SetActive(this.haveBomb);
         }
     }
 

@@ -53,9 +53,9 @@ public class Scrolling : MonoBehaviour
                     randomParallaxPosX = UnityEngine.Random.Range(-0.5f * (deltaX - firstChild.renderer.bounds.extents.x - secondChild.renderer.bounds.extents.x), 0.5f * (deltaX - firstChild.renderer.bounds.extents.x - secondChild.renderer.bounds.extents.x));
                     yPosRange = UnityEngine.Random.Range(Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0.5f)).y - firstChild.position.y, Camera.main.ViewportToWorldPoint(new Vector3(1f, 1f, 0.5f)).y - firstChild.position.y);
                 }
-                float halfDiagonal = Camera.main.orthographicSize * 2f;
-                float halfHorizontal = halfDiagonal * Screen.width / Screen.height;
-                if (firstChild.renderer.bounds.max.x < Camera.main.transform.position.x - halfHorizontal / 2 && !RendererHelpers.IsVisibleFrom(firstChild.renderer, Camera.main))
+                float cameraHeight = Camera.main.orthographicSize * 2f;
+                float cameraWidth = cameraHeight * Screen.width / Screen.height;
+                if (firstChild.renderer.bounds.max.x < Camera.main.transform.position.x - cameraWidth / 2 && !RendererHelpers.IsVisibleFrom(firstChild.renderer, Camera.main))
                 {
                     firstChild.position = new Vector3(lastChild.position.x + deltaX + randomParallaxPosX, firstChild.position.y + yPosRange, firstChild.position.z);
                     this.backgroundParts.Remove(firstChild);

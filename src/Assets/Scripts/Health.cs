@@ -90,10 +90,10 @@ if (soundSource &&shotScript.behaviourType == 1) soundSource.PlayEffectOnPositio
 if (shiedlEnabled)
 {
 shotScript.isEnemyShot = !shotScript.isEnemyShot;
-float angel = Random.Range(-160f,160f);
+float angle = Random.Range(-160f,160f);
 Quaternion rot = shotScript.transform.rotation;
 Vector3 vec = rot.eulerAngles;
-vec.z = angel;
+vec.z = angle;
 rot.eulerAngles = vec;
 shotScript.transform.rotation = rot;
 if (gameObject.tag == "Enemy")

@@ -26,10 +26,10 @@ public class StarLevel : MonoBehaviour {
 	List<Transform> components = GetComponentsInChildren<Transform> ().OrderBy(a => a.name).ToList();
 	components.RemoveAt(3);
 	int numberOfStarsInLevel = PlayerPrefs.GetInt("Stars" + transform.parent.gameObject.name);
-		foreach (Transform count in components) {
+		foreach (Transform star in components) {
 			if(numberOfStarsInLevel <= 0)
 			{
-			count.gameObject.SetActive(false);
+			star.gameObject.SetActive(false);
 			}
 			numberOfStarsInLevel--;
 		}

@@ -178,10 +178,10 @@ public class Shooting : MonoBehaviour {
 	public virtual void GetTarget()
 	{
 		//get a factore to find an enemy
-		var bulletCheck = gameObject.GetComponentInParent<Health>().isEnemy;
-		if (bulletCheck) {
+		var isEnemy = gameObject.GetComponentInParent<Health>().isEnemy;
+		if (isEnemy) {
 			target = GameObject.FindGameObjectWithTag("Player");
-		} else if (!bulletCheck) {
+		} else if (!isEnemy) {
 			//Get all enemies on scene and put them into a list
 			List<GameObject> allEnemies = new List<GameObject>();
 			List<GameObject> foundEnemies = new List<GameObject>();

@@ -40,11 +40,11 @@ public class ShieldScript : MonoBehaviour {
 
 	//push the parent vehicle back when an attack field touches this part
 	public virtual void OnTriggerEnter2D (Collider2D otherCollider) {
-		var d = otherCollider.gameObject.GetComponent(typeof(AttackField));
-		if (d != null) {
-			var otherVehicle = gameObject.GetComponentInParent(typeof(PlayerScript)).gameObject;
+		var attackField = otherCollider.gameObject.GetComponent(typeof(AttackField));
+		if (attackField != null) {
+			var parentVehicle = gameObject.GetComponentInParent(typeof(PlayerScript)).gameObject;
 			var force = new Vector2(-1,0);
-			otherVehicle.rigidbody2D.AddForce(force,ForceMode2D.Impulse);
+			parentVehicle.rigidbody2D.AddForce(force,ForceMode2D.Impulse);
 		}
 	}
 
